@@ -1,5 +1,4 @@
 using Core.Drawing;
-using Core.Interfaces;
 using Microsoft.Win32;
 using System.Drawing;
 

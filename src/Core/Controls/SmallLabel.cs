@@ -1,4 +1,3 @@
-using Core.Interfaces;
 using System.Drawing;
 
 namespace Core.Controls

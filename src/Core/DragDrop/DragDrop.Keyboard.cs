@@ -1,3 +1,4 @@
+using Core.Drawing;
 using Core.Extensions;
 using System;
 using System.Windows.Forms;

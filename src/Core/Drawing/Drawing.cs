@@ -1,4 +1,3 @@
-using Core.Enums;
 using Core.Extensions;
 using Core.Patterns;
 using System;

@@ -17,7 +17,7 @@ namespace Core.Extensions
     public static Boolean AreClose(this Double d1, Double d2)
     {
       Boolean result = false;
-      if (Double.IsFinite(d1) && Double.IsFinite(d2))
+      if (d1.IsValid() && d2.IsValid())
       {
         result = (Math.Abs(d1 - d2) < AllowableDifference);
       }
@@ -78,7 +78,7 @@ namespace Core.Extensions
     /// </summary>
     public static String? ToStringEx(this Double d, UInt32 maxDecimalPlaces, Boolean formatWithSeparators = false)
     {
-      if (!Double.IsFinite(d))
+      if (!d.IsValid())
       {
         return null;
       }

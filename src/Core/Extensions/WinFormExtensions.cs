@@ -1,6 +1,5 @@
 using System.Drawing.Drawing2D;
 
-using Core.Manager;
 
 namespace Core.Extensions;
 

@@ -16,7 +16,7 @@ namespace Core.Networking
 		{
 			// Scopes are joined with '+', for example "&scope=read+write". The redirect link is
 			// URL-encoded because it goes inside the query.
-			BaseAuthorizationUrl = $"{baseAuthorizationUrl}&scope={requiredScopes.ToSeparatedString("+", caseSensitive: false)}&code_challenge_method=S256&redirect_uri={LocalRedirectUrl.UrlEncode()}";
+			BaseAuthorizationUrl = $"{baseAuthorizationUrl}&scope={requiredScopes.ToSeparatedString("+")}&code_challenge_method=S256&redirect_uri={LocalRedirectUrl.UrlEncode()}";
 			AccessUri = accessUri;
 			RequiredScopes = requiredScopes;
 		}

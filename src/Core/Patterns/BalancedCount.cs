@@ -14,7 +14,7 @@ namespace Core.Patterns
       /// <summary>
       /// Interlocked.Read keeps the 64-bit read atomic on 32-bit processes.
       /// </summary>
-      public uint Count => (uint)Interlocked.Read(in _count);
+      public uint Count => (uint)Interlocked.Read(ref _count);
 		public uint Decrement()
 		{
 			long count = Interlocked.Decrement(ref _count);

@@ -1,6 +1,6 @@
-using CrashDraw.Core;
-using CrashDraw.Core.Extensions;
-using CrashDraw.Core.IO;
+using Core;
+using Core.Extensions;
+using Core.IO;
 using CrashDraw.DrawingObjects;
 using CrashDraw.Models;
 using System.Drawing;

@@ -127,7 +127,7 @@ public class DrawingObjectList : ChangedEventBase
 					} // if ()
 
 					result = Rectangle.Union(area, result);
-				}, useBitmapFromHistoryIfAvailable: false);
+				});
 
 				return true;
 			});

@@ -110,7 +110,7 @@ namespace CrashDraw.Collections
                     o.UseImage((image) =>
                     {
                         g.DrawImageUnscaled(image, o.Location.X - selectedBounds.Location.X, o.Location.Y - selectedBounds.Location.Y);
-                    }, addMargins: false);
+                    });
                     return true;
                 });
                 return bitMap;

@@ -69,7 +69,7 @@ namespace CrashDraw.Controls
         if ((this._dragDropOp = value) != null) {
           // An operation clears the field itself when disposed, so DragDropOp is null again once a
           // drag ends, whether it ends here or elsewhere.
-          this._dragDropOp.Disposing += delegate(Patterns.DisposableObject sender) {
+          this._dragDropOp.Disposing += delegate(Core.Patterns.DisposableObject sender) {
             this._dragDropOp = null;
             OperationBase dragDropOp = (OperationBase)sender;
             Rubberband rb = dragDropOp as Rubberband;
@@ -101,7 +101,7 @@ namespace CrashDraw.Controls
 
     public ContextMenuStrip EditContextMenu { get; set; }
 
-    private void DODrawingObjectsChanged(Patterns.ChangedEventBase c) {
+    private void DODrawingObjectsChanged(Core.Patterns.ChangedEventBase c) {
       this.Refresh();
     }
 
@@ -133,6 +133,12 @@ namespace CrashDraw.Controls
     public override Size MinimumSize {
       get => Program.Configuration.CanvasImage.Size;
       set { }
+    }
+
+    // Mono's Windows Forms does not hold a control to its minimum and maximum size, so the canvas
+    // applies its fixed size itself.
+    protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified) {
+      base.SetBoundsCore(x, y, this.MinimumSize.Width, this.MinimumSize.Height, specified);
     }
 
     protected override void OnKeyDown(KeyEventArgs e) {

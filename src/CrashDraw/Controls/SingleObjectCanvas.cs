@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using System.Drawing;
-using CrashDraw.Core.Extensions;
+using Core.Extensions;
 using CrashDraw.DrawingObjects;
 
 namespace CrashDraw.Controls;

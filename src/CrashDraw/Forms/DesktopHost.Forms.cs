@@ -13,10 +13,8 @@ using Core.Extensions;
 using Core.Forms;
 using Core.Patterns;
 using CrashDraw.Collections;
-using CrashDraw.Configuration;
 using CrashDraw.Controls;
 using CrashDraw.DrawingObjects;
-using CrashDraw.Net;
 using CrashDraw.Properties;
 
 /// <summary>
@@ -525,7 +523,7 @@ public class MainForm : Core.Forms.MainForm
 
             // The orientation object is added before the events are hooked. HookDrawingEvents then
             // marks the drawing clean, so a new drawing does not start out dirty.
-            if (Program.Configuration.DrawingOrientation != Orientation.None)
+            if (Program.Configuration.DrawingOrientation != DrawingOrientations.None)
                 Program.ActiveDrawing.Objects.Add(DrawingObject.Create(Program.ImageLibrary.Get(Program.Configuration.DrawingOrientation.ToString())));
 
             HookDrawingEvents();

@@ -1,0 +1,52 @@
+using Core.Extensions;
+using Core.Patterns;
+
+namespace Core;
+
+/// <summary>
+/// The system clipboard, plus the program's own data that goes with what it copied there.
+/// </summary>
+public static class ClipboardManager
+{
+    private static object? _appData;
+
+    /// <summary>
+    /// Set after Copy; cleared by the next Copy.
+    /// </summary>
+    public static object? AppData
+    {
+        get => _appData;
+        set
+        {
+            _appData = value;
+            ChangedEvent.FireChanged();
+        }
+    }
+
+    public static ChangedEventBase ChangedEvent { get; } = new();
+
+    /// <summary>
+    /// Puts a copy of the image on the clipboard, so the caller may dispose its own.
+    /// </summary>
+    public static bool Copy(Image? image)
+    {
+        if (image is null)
+        {
+            return false;
+        }
+        var error = Utility.Try(() => Clipboard.SetImage(image.Copy()), false);
+        _appData = null;
+        ChangedEvent.FireChanged();
+        return error is null;
+    }
+
+    public static Image GetImage() => Clipboard.GetImage();
+
+    public static string? GetText() => HasText ? Clipboard.GetText() : null;
+
+    public static bool HasData => AppData is not null || HasImage || HasText;
+
+    public static bool HasImage => Clipboard.ContainsImage();
+
+    public static bool HasText => Clipboard.ContainsText();
+}

@@ -1,0 +1,10 @@
+namespace CrashDraw.Models;
+
+public class GhostColorCorrectionsModel
+{
+    public byte Brightness { get; set; }
+
+    public byte Contrast { get; set; }
+
+    public byte Gamma { get; set; }
+}
