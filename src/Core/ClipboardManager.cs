@@ -10,6 +10,8 @@ public static class ClipboardManager
 {
     private static object? _appData;
 
+    private static Image? _image;
+
     /// <summary>
     /// Set after Copy; cleared by the next Copy.
     /// </summary>
@@ -34,13 +36,19 @@ public static class ClipboardManager
         {
             return false;
         }
-        var error = Utility.Try(() => Clipboard.SetImage(image.Copy()), false);
+        var copy = image.Copy();
+        var error = Utility.Try(() => Clipboard.SetImage(copy), false);
+        Utility.SetValue(ref _image, copy, previous => previous.Dispose());
         _appData = null;
         ChangedEvent.FireChanged();
         return error is null;
     }
 
-    public static Image GetImage() => Clipboard.GetImage();
+    /// <summary>
+    /// The clipboard's picture, which the caller disposes. Where the system clipboard holds a
+    /// picture but can't hand it back, as under Mono, the last picture copied here stands in.
+    /// </summary>
+    public static Image GetImage() => Clipboard.GetImage() ?? _image?.Copy()!;
 
     public static string? GetText() => HasText ? Clipboard.GetText() : null;
 

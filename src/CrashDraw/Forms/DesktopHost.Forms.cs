@@ -307,11 +307,8 @@ public class MainForm : Core.Forms.MainForm
                 }
         });
 
-        AddMenuItem(_menuExit, null, Resources.Exit32, tag =>
-        {
-            if (PromptSaveFile())
-                Close();
-        });
+        // OnClosing offers to save a changed drawing, so asking here too would ask twice.
+        AddMenuItem(_menuExit, null, Resources.Exit32, tag => Close());
 
         AddMenuItem(_menuAddObject, _toolAddObject, Resources.Add32, tag => PromptAddObject(), null, true, false);
 
@@ -520,6 +517,8 @@ public class MainForm : Core.Forms.MainForm
         if (PromptSaveFile())
         {
             Program.ActiveDrawing = new Drawing();
+            // As in an opened drawing, roads stay under the other objects.
+            Program.ActiveDrawing.Objects.SortByRenderOrder = true;
 
             // The orientation object is added before the events are hooked. HookDrawingEvents then
             // marks the drawing clean, so a new drawing does not start out dirty.
