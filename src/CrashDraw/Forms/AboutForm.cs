@@ -13,6 +13,7 @@ public class AboutForm : Core.Forms.AboutFormBase
     public AboutForm()
     {
         InitializeComponent();
+        InitializeAbout(_appTitleAndVersion, _copyright, (System.Windows.Forms.Button)Controls["_updateButton"], _includePreRelease, _preReleaseLabel, _saveFileDialog);
     }
 
     protected override void Dispose(bool disposing)
