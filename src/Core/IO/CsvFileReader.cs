@@ -19,7 +19,7 @@ namespace Core.IO
 
         public void Parse(System.IO.Stream stream, bool firstLineContainsHeaders, System.Func<string[], bool> callback, bool leaveStreamOpen = true, System.Func<string, string> preParseEntireLineCallback = null)
         {
-            using var streamReader = new System.IO.StreamReader(stream, null, detectEncodingFromByteOrderMarks: true, -1, leaveStreamOpen);
+            using var streamReader = new System.IO.StreamReader(stream, System.Text.Encoding.UTF8, detectEncodingFromByteOrderMarks: true, 1024, leaveStreamOpen);
             
             string line;
             while ((line = streamReader.ReadLine()) != null) 
