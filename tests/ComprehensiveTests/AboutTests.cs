@@ -15,7 +15,8 @@ public class AboutTests
     private static Process StartStandIn()
     {
         var stub = Path.Combine(FindRoot(), "stubs", "update-server");
-        var site = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "Software")).Parent!.FullName;
+        var site = App.NewFolder();
+        Directory.CreateDirectory(Path.Combine(site, "Software"));
         foreach (var file in Directory.GetFiles(Path.Combine(stub, "Software")))
         {
             var name = Path.GetFileName(file) == "CrashDraw.json" ? AppInfo.TitleLetters + ".json" : Path.GetFileName(file);
@@ -51,7 +52,7 @@ public class AboutTests
     [Fact]
     public void CheckForUpdatesSavesNewerVersionFromWebSite()
     {
-        var target = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".exe");
+        var target = Path.Combine(App.NewFolder(), "new.exe");
         using var server = StartStandIn();
         try
         {

@@ -96,6 +96,11 @@ internal sealed class App : IDisposable
         Assert.Empty(pending);
     }
 
+    /// <summary>
+    /// A new empty folder for a test's files.
+    /// </summary>
+    public static string NewFolder() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "CrashDrawTests", Guid.NewGuid().ToString())).FullName;
+
     public static void Cancel(Form dialog) => dialog.DialogResult = DialogResult.Cancel;
 
     public static void Ok(Form dialog) => dialog.DialogResult = DialogResult.OK;
@@ -109,7 +114,7 @@ internal sealed class App : IDisposable
     {
         // Mono's file dialog can lock up while it makes thumbnails of the pictures in the folder it
         // shows, so it opens in an empty one.
-        dialog.InitialDirectory = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+        dialog.InitialDirectory = NewFolder();
         return form =>
         {
             Get<ComboBox>(dialog, "fileNameComboBox").Text = fileName;

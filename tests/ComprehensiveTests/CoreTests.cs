@@ -191,7 +191,7 @@ public class CoreTests
     [Fact]
     public void SerializerWritesColoursAlphaFirstAndBadNumbersAsZero()
     {
-        var file = Path.GetTempFileName();
+        var file = Path.Combine(App.NewFolder(), "sample.json");
         Serializer.ToFile(new Sample { Color = Color.FromArgb(128, 255, 0, 10), Value = double.NaN }, file);
         Assert.Contains("\"128,255,0,10\"", File.ReadAllText(file));
         var read = Serializer.FromFile<Sample>(file);
@@ -383,10 +383,12 @@ public class CoreTests
         Assert.Equal((128, 32), (state.PkceCodeVerifier!.Length, state.PkceState.Length));
         Assert.DoesNotMatch("[+/=]", state.PkceCodeChallenge);
         state.Save();
-        OAuthAuthorizer.AuthorizeFromQueryString($"state={state.PkceState}&code=granted");
+        // Not through AuthorizeFromQueryString: Mono's System.Web, once loaded, hides the
+        // program's .config settings from ConfigurationManager, and other tests read them.
+        OAuthAuthorizer.Authorize(state.PkceState, "granted");
         var restored = OAuthState.Restore()!;
         Assert.Equal(("granted", true, state.PkceCodeChallenge), (restored.AuthorizationCode, restored.IsAuthorized, restored.PkceCodeChallenge));
-        OAuthAuthorizer.AuthorizeFromQueryString("state=other&code=granted");
+        OAuthAuthorizer.Authorize("other", "granted");
         Assert.True(OAuthState.Restore()!.AuthorizationDenied);
         OAuthState.DeleteFile();
         Assert.Null(OAuthState.Restore());

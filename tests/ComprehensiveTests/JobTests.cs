@@ -9,7 +9,7 @@ using CrashDraw.Forms;
 /// </summary>
 public class JobTests
 {
-    private static string TempFile(string extension) => Path.Combine(Path.GetTempPath(), Guid.NewGuid() + extension);
+    private static string TempFile(string extension) => Path.Combine(App.NewFolder(), "drawing" + extension);
 
     [Fact]
     public void StartOpensNewDrawingWithOrientationArrowOnCanvasOfCanvasImageSize()
@@ -181,7 +181,7 @@ public class JobTests
     [Fact]
     public void ImportScalesPictureDownToFit200By150()
     {
-        var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+        var folder = App.NewFolder();
         var file = Path.Combine(folder, "photo.png");
         using (var photo = new Bitmap(400, 400))
         {
@@ -398,7 +398,7 @@ public class JobTests
     [Fact]
     public void ConfigurationEditorRefusesSmallCanvasAndKeepsSettingsForNextRun()
     {
-        var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+        var folder = App.NewFolder();
         var small = Path.Combine(folder, "small.png");
         var large = Path.Combine(folder, "large.png");
         using (var b = new Bitmap(300, 200)) b.Save(small);

@@ -133,7 +133,7 @@ public class RuleTests
     public void CanvasImageMustBeReadableAndLargeEnoughForDrawing()
     {
         using var app = new App();
-        var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+        var folder = App.NewFolder();
         string Picture(int width, int height)
         {
             var file = Path.Combine(folder, $"{width}x{height}.png");
@@ -172,8 +172,8 @@ public class RuleTests
         {
             app.Drawing.Objects.Add(o);
         }
-        app.Drawing.Objects.Add(ImportedDrawingObject.Create(Path.Combine(Path.GetTempPath(), "none.png")));
-        var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".crashDrawing");
+        app.Drawing.Objects.Add(ImportedDrawingObject.Create(Path.Combine(App.NewFolder(), "none.png")));
+        var file = Path.Combine(App.NewFolder(), "drawing.crashDrawing");
         app.Drawing.Save(file);
 
         // The imported picture that could not be read is left out of the file.
