@@ -198,6 +198,11 @@ public class JobTests
     {
         using var app = new App();
         var (car, _) = AddCarAndRoad(app);
+        static IEnumerable<ToolStripMenuItem> All(ToolStripItemCollection items) =>
+            items.OfType<ToolStripMenuItem>().SelectMany(i => All(i.DropDownItems).Prepend(i));
+        var shortcuts = All(App.Get<MenuStrip>(app.Main, "_menu").Items).Select(i => i.ShortcutKeys).Where(k => k != Keys.None).ToList();
+        Assert.Equal(shortcuts.Count, shortcuts.Distinct().Count());
+
         app.Drawing.Selected.RemoveOthers(car);
         app.Click("_menuCopy");
         app.Click("_menuPaste");

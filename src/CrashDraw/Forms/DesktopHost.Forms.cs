@@ -970,7 +970,7 @@ public class MainForm : Core.Forms.MainForm
         // _menuExport
         // 
         _menuExport.Name = "_menuExport";
-        _menuExport.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.X)));
+        _menuExport.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.E)));
         _menuExport.Size = new System.Drawing.Size(375, 22);
         _menuExport.Tag = "Export the Drawing to a Standard Image Format";
         _menuExport.Text = "Export the Drawing to a Standard Image Format...";
