@@ -97,6 +97,23 @@ public class AboutTests
     }
 
     [Fact]
+    public void StreamReportsLengthAndTypeOfAnswer()
+    {
+        using var server = StartStandIn();
+        try
+        {
+            var list = "Software/" + AppInfo.TitleLetters + ".json";
+            using var stream = new Core.Networking.WebRequestor(new Uri(Core.Networking.WebRequestor.BaseUri, list)).GetStream(out var length, out var type);
+            var served = new FileInfo(Path.Combine(FindRoot(), "stubs", "update-server", "Software", "CrashDraw.json")).Length;
+            Assert.Equal((served, "application/json"), ((long)length, type));
+        }
+        finally
+        {
+            server.Kill();
+        }
+    }
+
+    [Fact]
     public void WebSiteNotAnsweringIsReported()
     {
         using var app = new App();

@@ -414,16 +414,32 @@ public class CoreTests
     {
         var changes = 0;
         ClipboardManager.ChangedEvent.Changed += sender => changes++;
-        ClipboardManager.AppData = "objects";
-        Assert.True(ClipboardManager.HasData);
         using (var picture = new Bitmap(7, 3))
         {
+            Assert.True(ClipboardManager.Copy(picture));
+            ClipboardManager.AppData = "objects";
+            Assert.Equal("objects", ClipboardManager.AppData);
             Assert.True(ClipboardManager.Copy(picture));
         }
         Assert.Null(ClipboardManager.AppData);
         using var pasted = ClipboardManager.GetImage();
         Assert.Equal(new Size(7, 3), pasted.Size);
         Assert.False(ClipboardManager.Copy(null));
-        Assert.Equal(2, changes);
+        Assert.Equal(3, changes);
+    }
+
+    [Fact]
+    public void TabStripShowsOnFormAndClickedTabShowsOnlyItsPanel()
+    {
+        using var form = new Form();
+        var one = new Panel { Name = "one" };
+        var two = new Panel { Name = "two" };
+        var strip = new Core.Controls.TabStrip { Width = 400, Tabs = new[] { "One", "Two" } };
+        form.Controls.AddRange(new Control[] { strip, one, two });
+        strip.SetAutoControls(new[] { one, two });
+        form.Show();
+        // Two tabs 150 wide, centred in 400: the second one spans x 200 to 350.
+        Raise(strip, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 300, 10, 0));
+        Assert.Equal((1, false, true), (strip.ActiveTab, one.Visible, two.Visible));
     }
 }

@@ -157,6 +157,18 @@ public class JobTests
         app.Canvas.AddContextMenu.Close();
         Assert.Equal("North", Last(app).Name);
         Assert.Equal(new Location(600, 450).ToString(), Last(app).Location.ToString());
+
+        // A click point that the menu did not use, closed without a choice or with its dialog
+        // cancelled, moves no later object.
+        app.Mouse("OnMouseClick", MouseButtons.Right, new Point(150, 550));
+        app.Canvas.AddContextMenu.Close();
+        app.Click("_menuAddObject", App.Ok);
+        Assert.Equal(new Point(400, 300), Centre(Last(app)));
+        app.Mouse("OnMouseClick", MouseButtons.Right, new Point(150, 550));
+        app.Answer(() => addNew.PerformClick(), App.Cancel);
+        app.Click("_menuAddObject", App.Ok);
+        app.Canvas.AddContextMenu.Close();
+        Assert.Equal(new Point(400, 300), Centre(Last(app)));
     }
 
     [Fact]
@@ -188,6 +200,15 @@ public class JobTests
             photo.Save(file);
         }
         using var app = new App();
+        // A file that is not a picture adds nothing. Mono's file dialog opens next in the folder of
+        // the last file, and can lock up on a file there that looks like a picture, so it goes.
+        var notPicture = Path.Combine(App.NewFolder(), "notpic.png");
+        File.WriteAllText(notPicture, "not a picture");
+        app.Click("_menuImportImage", app.ChooseFile("_importImageDialog", notPicture), App.Ok);
+        File.Delete(notPicture);
+        Assert.StartsWith(CrashDraw.Properties.Resources.ErrorImportImage, Assert.Single(app.Messages));
+        Assert.Equal(1u, app.Drawing.Objects.Count);
+
         app.Click("_menuImportImage", app.ChooseFile("_importImageDialog", file));
         var imported = Assert.IsType<ImportedDrawingObject>(Last(app));
         Assert.Equal(new Size(150, 150), imported.Size);
@@ -220,9 +241,56 @@ public class JobTests
         app.Click("_menuPaste");
         Assert.Equal(new Size(200, 150), Assert.IsType<ImportedDrawingObject>(Last(app)).Size);
 
-        Clipboard.SetText("Crosswalk");
+        var text = Path.Combine(App.NewFolder(), "text.txt");
+        File.WriteAllText(text, "Crosswalk");
+        OtherProgramCopies(text);
         app.Click("_menuPaste");
         Assert.Equal("Crosswalk", Assert.IsType<TextArea>(Last(app)).Text);
+    }
+
+    /// <summary>
+    /// Another program's copy: xclip puts the file on the X clipboard, as the type given.
+    /// </summary>
+    private static void OtherProgramCopies(string file, string type = "UTF8_STRING")
+    {
+        var start = new System.Diagnostics.ProcessStartInfo("xclip", $"-selection clipboard -t {type} -i \"{file}\"")
+        {
+            UseShellExecute = false,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+        };
+        using (var xclip = System.Diagnostics.Process.Start(start)!)
+        {
+            xclip.WaitForExit();
+        }
+        // The window reads the clipboard twice a second.
+        App.Wait(700);
+    }
+
+    [Fact]
+    public void PasteTakesWhatAnotherProgramCopiedLast()
+    {
+        var folder = App.NewFolder();
+        var text = Path.Combine(folder, "text.txt");
+        File.WriteAllText(text, "Skid 12m");
+        var picture = Path.Combine(folder, "picture.png");
+        using (var b = new Bitmap(40, 30)) b.Save(picture);
+        using var app = new App();
+
+        // Mono can't read another program's picture, so there is nothing to paste.
+        OtherProgramCopies(picture, "image/png");
+        Assert.False(app.Item("_menuPaste").Enabled);
+        Assert.False(app.Drawing.Paste());
+        OtherProgramCopies(text);
+        Assert.True(app.Item("_menuPaste").Enabled);
+        app.Click("_menuPaste");
+        Assert.Equal("Skid 12m", Assert.IsType<TextArea>(Last(app)).Text);
+
+        app.Click("_menuCopyAll");
+        OtherProgramCopies(text);
+        app.Click("_menuPaste");
+        Assert.Equal(3u, app.Drawing.Objects.Count);
+        Assert.IsType<TextArea>(Last(app));
     }
 
     [Fact]
@@ -324,6 +392,17 @@ public class JobTests
         Assert.Equal(new Point(400, 300), Centre(car));
         App.Get<Button>(panel, "_scaleButton").PerformClick();
         Assert.Equal(100, car.Scale.Value);
+
+        // A held key repeats KeyDown but sends one KeyUp, which gives back the outline and the
+        // other slider.
+        var rotation = App.Get<TrackBar>(panel, "_rotation");
+        for (var repeat = 0; repeat < 3; repeat++)
+        {
+            App.Call(rotation, "OnKeyDown", new KeyEventArgs(Keys.Right));
+        }
+        App.Call(rotation, "OnKeyUp", new KeyEventArgs(Keys.Right));
+        Assert.False(app.Drawing.SuspendSelectedHighlights);
+        Assert.True(App.Get<TrackBar>(panel, "_scale").Enabled);
     }
 
     [Fact]
@@ -366,9 +445,11 @@ public class JobTests
     public void VehicleOptionsAndGhostRenderingFollowEditor()
     {
         using var app = new App();
+        var ghostButtonAtOpen = true;
         app.Click("_menuAddObject", dialog =>
         {
             var options = App.Get<CrashDraw.Controls.VehicleOptionsPanel>(dialog, "_vehicleOptionsPanel");
+            ghostButtonAtOpen = App.Get<Button>(options, "_ghostButton").Enabled;
             App.Get<ComboBox>(options, "_number").SelectedIndex = 2;
             App.Get<RadioButton>(options, "_witness").Checked = true;
             App.Get<CheckBox>(options, "_underline").Checked = true;
@@ -380,6 +461,7 @@ public class JobTests
             });
             App.Ok(dialog);
         });
+        Assert.False(ghostButtonAtOpen);
         var vehicle = Assert.IsType<Vehicle>(Last(app));
         Assert.Equal((VehicleInvolvements.Witness, 3, true, true, 60),
             (vehicle.Involvement, (int)vehicle.Number.Value, vehicle.UnderlineNumber, vehicle.Ghost, (int)vehicle.GhostColorCorrections.Brightness.Value));

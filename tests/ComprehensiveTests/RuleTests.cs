@@ -172,15 +172,13 @@ public class RuleTests
         {
             app.Drawing.Objects.Add(o);
         }
-        app.Drawing.Objects.Add(ImportedDrawingObject.Create(Path.Combine(App.NewFolder(), "none.png")));
         var file = Path.Combine(App.NewFolder(), "drawing.crashDrawing");
         app.Drawing.Save(file);
 
-        // The imported picture that could not be read is left out of the file.
         var opened = new Drawing(file);
         Assert.Equal(new[] { typeof(Road), typeof(DrawingObject), typeof(Vehicle), typeof(Vehicle), typeof(TextArea), typeof(ImportedDrawingObject) }, opened.Objects.ToArray().Select(o => o.GetType()));
         static string Json(DrawingObject o) => System.Text.Json.JsonSerializer.Serialize(o.ToModel());
-        Assert.Equal(app.Drawing.Objects.ToArray().Take(6).Select(Json), opened.Objects.ToArray().Select(Json));
+        Assert.Equal(app.Drawing.Objects.ToArray().Select(Json), opened.Objects.ToArray().Select(Json));
         Assert.Null(((VehicleModel)opened.Objects.ToArray()[3].ToModel()).GhostColorCorrections);
         Assert.True(opened.Objects.SortByRenderOrder);
     }

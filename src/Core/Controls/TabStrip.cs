@@ -242,5 +242,5 @@ public class TabStrip: SmallLabel
   [Browsable(false)]
   [DefaultValue(null)]
   [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-  public override string? Text { get => null; set {} }
+  public override string? Text { get => string.Empty; set {} }
 }

@@ -239,8 +239,9 @@ public class WebRequestor
 	/// </summary>
 	public Stream? GetStream(out uint contentLength, out string? contentType)
 	{
-		contentLength = 0;
-		contentType = null;
+		// Out parameters can't be set inside the callback, so the answer's values wait here.
+		uint length = 0;
+		string? type = null;
 		ResetState();
 
 		Stream? stream = null;
@@ -277,6 +278,8 @@ public class WebRequestor
 				{
 					// The caller owns and must dispose this stream; UseStream does so.
 					stream = task.Result.Content.ReadAsStream();
+					length = (uint)(task.Result.Content.Headers.ContentLength ?? 0);
+					type = task.Result.Content.Headers.ContentType?.MediaType;
 				}
 				else if (Exception == null)
 				{
@@ -289,6 +292,8 @@ public class WebRequestor
 			}
 		});
 
+		contentLength = length;
+		contentType = type;
 		return stream;
 	}
 

@@ -86,15 +86,19 @@ namespace CrashDraw.Controls
           }
           if (keyConsumed)
           {
+            // A held key repeats KeyDown but sends one KeyUp, so only its first KeyDown suspends.
             if (keyDown)
             {
-              EnableOther(sender, false);
-              drawing.SuspendSelectedHighlights = true;
+              if (!_keyHeld)
+              {
+                EnableOther(sender, false);
+                drawing.SuspendSelectedHighlights = _keyHeld = true;
+              }
             }
-            else if (drawing.SuspendSelectedHighlights)
+            else if (_keyHeld)
             {
               EnableOther(sender, true);
-              drawing.SuspendSelectedHighlights = false;
+              drawing.SuspendSelectedHighlights = _keyHeld = false;
             }
             Control.Refresh();
           }
@@ -215,6 +219,8 @@ namespace CrashDraw.Controls
         HookedEvents = wantHook;
       }
     }
+
+    private bool _keyHeld;
 
     private bool HookedEvents
     {

@@ -96,6 +96,7 @@ public class VehicleOptionsPanel : UserControl
 					} 
 					
 					_ghosted.Checked = value.Ghost;
+					_ghostButton.Enabled = value.Ghost;
 				});
 		} // Vehicle set
 	} // Vehicle

@@ -11,15 +11,12 @@ namespace CrashDraw.DrawingObjects
     {
         protected ImportedDrawingObject(string fileName)
         {
-            Utility.Try(() =>
+            // Image.FromFile keeps the file locked until disposal, so a copy is kept and the
+            // loaded image is released. A file that is not a picture throws to the caller.
+            using (var imageFromFile = Image.FromFile(fileName))
             {
-                // Image.FromFile keeps the file locked until disposal, so a copy is kept and the
-                // loaded image is released.
-                using (var imageFromFile = Image.FromFile(fileName))
-                {
-                    this.SetImage(imageFromFile.Copy());
-                }
-            });
+                this.SetImage(imageFromFile.Copy());
+            }
         }
 
         protected ImportedDrawingObject(Image image)

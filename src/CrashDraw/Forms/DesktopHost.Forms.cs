@@ -242,6 +242,13 @@ public class MainForm : Core.Forms.MainForm
 
         _canvas.AddContextMenu = addContext;
 
+        // A menu closed without a choice drops the right-click point too.
+        addContext.Closed += (sender, e) =>
+        {
+            if (e.CloseReason != ToolStripDropDownCloseReason.ItemClicked)
+                Program.ActiveDrawing.Objects.AddAtLocation = null;
+        };
+
         var editContext = new ContextMenuStrip();
 
         _canvas.EditContextMenu = editContext;
@@ -270,7 +277,14 @@ public class MainForm : Core.Forms.MainForm
                 // Removes mnemonic markers, so "Cu&t" is shown as "Cut" in the context menu.
                 var contextItem = new ToolStripMenuItem(menuItem.Text.Replace("&", null));
 
-                contextItem.Click += (sender, args) => callback(tag);
+                contextItem.Click += (sender, args) =>
+                {
+                    callback(tag);
+
+                    // The canvas's right-click point serves only this command: one that added
+                    // nothing, such as a cancelled dialog, leaves no point behind.
+                    Program.ActiveDrawing.Objects.AddAtLocation = null;
+                };
 
                 contextItem.Image = bitmap;
 
