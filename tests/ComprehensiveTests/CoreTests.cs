@@ -122,6 +122,7 @@ public class CoreTests
         Assert.Equal(new DateTime(2026, 1, 2), "2026-01-02".ToDateTime());
         Assert.Equal("12.3", 12.30.ToStringEx(2));
         Assert.Equal("0", 0.0000000000001.ToStringEx(3));
+        Assert.Equal(("0.5", "0"), (0.5.ToStringEx(2), 0.0001.ToStringEx(2)));
         Assert.Null(double.NaN.ToStringEx(2));
         Assert.True(double.PositiveInfinity.AreClose(double.NegativeInfinity));
         Assert.False(1d.AreClose(double.NaN));
@@ -129,7 +130,7 @@ public class CoreTests
         Assert.Equal((byte)9, 300.0.RoundToInteger<byte>(9));
         Assert.Equal(3, 7.Half());
         Assert.Equal(-3, (-7).Half());
-        Assert.Equal(new[] { "st", "nd", "rd", "th", "th", "st", "th" }, new ulong[] { 1, 2, 3, 4, 11, 21, 0 }.Select(n => n.Suffix()));
+        Assert.Equal(new[] { "st", "nd", "rd", "th", "th", "st", "th", "th", "th" }, new ulong[] { 1, 2, 3, 4, 11, 21, 0, 111, 212 }.Select(n => n.Suffix()));
         Assert.Equal(int.MaxValue, uint.MaxValue.SafeInt());
         Assert.True(Color.WhiteSmoke.IsSame(Color.FromArgb(Color.WhiteSmoke.ToArgb())));
     }
@@ -141,6 +142,7 @@ public class CoreTests
         Assert.Equal("1 Day, 2 Hours, 3 Minutes, 4.500 Seconds", span.ToStringEx());
         Assert.Equal("26 hours; 3 minutes; 4 seconds", span.ToStringEx(includeDays: false, includeMilliseconds: false, lowercase: true, seperator: "; "));
         Assert.Equal(".500 Seconds", TimeSpan.FromMilliseconds(500).ToStringEx());
+        Assert.Equal("1 Minute", new TimeSpan(0, 0, 1, 0, 300).ToStringEx(includeMilliseconds: false));
         Assert.Equal(Constants.NA, TimeSpan.Zero.ToStringEx());
     }
 
@@ -392,6 +394,41 @@ public class CoreTests
         Assert.True(OAuthState.Restore()!.AuthorizationDenied);
         OAuthState.DeleteFile();
         Assert.Null(OAuthState.Restore());
+
+        // The wait goes on while the file is missing for a poll, as while the other instance
+        // saves it.
+        using var authorizer = new OAuthAuthorizer("https://localhost/authorize?client_id=a", new Uri("https://localhost/token"), new[] { "read" });
+        var polls = 0;
+        Assert.True(authorizer.WaitForAuthorization(() =>
+        {
+            if (++polls == 1)
+            {
+                OAuthState.DeleteFile();
+            }
+            else
+            {
+                authorizer.State.Save();
+                OAuthAuthorizer.Authorize(authorizer.State.PkceState, "granted");
+            }
+            return true;
+        }));
+
+        // The sign-in's link starts the program by its quoted path.
+        Assert.True(WebHandlerRegistration.RegisterWebHandler());
+        using (var command = Microsoft.Win32.Registry.CurrentUser.OpenSubKey($"SOFTWARE\\Classes\\{WebHandlerRegistration.ProtocolName}\\shell\\open\\command"))
+        {
+            Assert.Equal($"\"{Utility.GetApplicationExePath()}\" \"%1\"", command!.GetValue(""));
+        }
+        Assert.True(WebHandlerRegistration.UnregisterWebHandler());
+    }
+
+    [Fact]
+    public void BingMapIsAskedForOverHttps()
+    {
+        var requestor = new WebRequestor();
+        requestor.Requesting += (sender, client) => throw new AppException("No network in this test.");
+        Assert.Null(requestor.GetBingMapImage("key", new Core.Drawing.LatitudeLongitudeArea(0, 0, 1, 1), new Size(100, 100)));
+        Assert.Equal("https", requestor.Uri.Scheme);
     }
 
     private class Dialog : Core.Forms.ModalForm { }

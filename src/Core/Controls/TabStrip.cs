@@ -43,8 +43,8 @@ public class TabStrip: SmallLabel
     get => _activeTab;
     set 
     {
-      // Clamped to -1..TabCount, where -1 means no tab is active.
-      var corrected = new Patterns.CorrectedRange<int>(-1, TabCount, value);
+      // Clamped to -1..TabCount - 1, where -1 means no tab is active.
+      var corrected = new Patterns.CorrectedRange<int>(-1, TabCount - 1, value);
       if (Utility.SetValue(ref _activeTab, corrected.Value))
       {
         // Linked controls are shown, hidden and focused only at run time, so the designer keeps
@@ -227,7 +227,7 @@ public class TabStrip: SmallLabel
 
   private int TabCount => _tabs == null ? 0 : _tabs.Length;
 
-  [DefaultValue(100)]
+  [DefaultValue(150)]
   public int TabWidth
   {
     get => _tabWidth;

@@ -38,6 +38,7 @@ public class Clipper : DisposableObject
         if (OldRegion is not null)
         {   // Restore the region from the state before the Clipper was constructed
             Graphics.SetClip(OldRegion, CombineMode.Replace);
+            OldRegion.Dispose();
             OldRegion = null!;
             Graphics = null!;
         }

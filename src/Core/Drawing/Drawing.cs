@@ -225,7 +225,7 @@ namespace Core.Drawing
 		/// underneath.
 		/// </summary>
 		private static Pen PenOrDefault(Pen? pen)
-			=> pen ?? new Pen(new SolidBrush(Color.FromArgb(128, 255, 0, 0)), 3);
+			=> pen ?? new Pen(Color.FromArgb(128, 255, 0, 0), 3);
 	}
 
 	/// <summary>

@@ -92,7 +92,7 @@ namespace Core.Extensions
 
       if (!d.IsZero())
       {
-        return formatWithSeparators ? String.Format("{0:n" + maxDecimalPlaces + "}", d) : d.ToString("."+ new string('#', (Int32)maxDecimalPlaces));
+        return formatWithSeparators ? String.Format("{0:n" + maxDecimalPlaces + "}", d) : d.ToString("0."+ new string('#', (Int32)maxDecimalPlaces));
       }
       return "0";
     }

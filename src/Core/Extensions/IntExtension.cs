@@ -29,8 +29,8 @@ public static class IntExtension
     public static string Suffix(this ulong  i)
     {
         var suffix = "th";
-        // Values 4 through 20 take "th", which covers 11, 12 and 13.
-        if (i is > 3 and < 21){ return suffix; }
+        // Last two digits 4 through 20 take "th", which covers 11, 12 and 13, and so 111 and 212.
+        if (i % 100 is > 3 and < 21){ return suffix; }
         // Otherwise only the last digit decides: 21 gives "st" and 0 gives "th".
         var remainder = i % 10;
         switch (remainder){

@@ -52,7 +52,7 @@ public static class TimeSpanExtension
             }
         }
 
-        if ((ts.Seconds > 0) || (ts.Milliseconds > 0))
+        if ((ts.Seconds > 0) || (includeMilliseconds && ts.Milliseconds > 0))
         {
             Space();
 
@@ -67,8 +67,8 @@ public static class TimeSpanExtension
             }
 
             b.AppendFormat(" Second");
-            // The plural also depends on milliseconds, so 0.5 s reads "Seconds".
-            if ((ts.Seconds > 1) || (includeMilliseconds && (ts.Milliseconds > 1)))
+            // The plural also depends on milliseconds, so 0.5 s and 1.001 s read "Seconds".
+            if ((ts.Seconds > 1) || (includeMilliseconds && (ts.Milliseconds > 0)))
             {
                 b.Append('s');
             }

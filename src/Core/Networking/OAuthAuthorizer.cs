@@ -129,9 +129,11 @@ namespace Core.Networking
 
 				while (waiting)
 				{
-					OAuthState current = OAuthState.Restore();
+					// Null while the file can't be read, as during the other instance's save; the
+					// next poll reads it again.
+					OAuthState? current = OAuthState.Restore();
 
-					if (current.IsAuthorized)
+					if (current is { IsAuthorized: true })
 					{
 						// A code saved under a different state value is treated as denied.
 						State.AuthorizationDenied = State.PkceState != current.PkceState;
@@ -141,7 +143,7 @@ namespace Core.Networking
 						}
 						waiting = false;
 					}
-					else if (current.AuthorizationDenied)
+					else if (current is { AuthorizationDenied: true })
 					{
 						waiting = false;
 					}

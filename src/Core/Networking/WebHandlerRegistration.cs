@@ -64,8 +64,9 @@ public static class WebHandlerRegistration
 			  }, root, "{0}\\DefaultIcon", protocolKey)
 		   && WriteRegistrySubKey(key =>
 			  {
-				  // "%1" passes the whole link, quoted, as the first command-line argument.
-				  key.SetValue("", exePath + " \"%1\"");
+				  // The quoted path may hold spaces; "%1" passes the whole link, quoted, as the first
+				  // command-line argument.
+				  key.SetValue("", "\"" + exePath + "\" \"%1\"");
 			  }, root, "{0}\\shell\\open\\command", protocolKey);
 	}
 

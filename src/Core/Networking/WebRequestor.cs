@@ -132,7 +132,7 @@ public class WebRequestor
 	/// Makes two requests: first the metadata for the bounding box actually drawn, then the image
 	/// from the same URL.
 	/// </summary>
-	public MapImage? GetBingMapImage(string bingApiKey, LatitudeLongitudeArea area, Size imageSize, MapImage.MapTypes mapType = MapImage.MapTypes.Road, bool useHttps = false)
+	public MapImage? GetBingMapImage(string bingApiKey, LatitudeLongitudeArea area, Size imageSize, MapImage.MapTypes mapType = MapImage.MapTypes.Road, bool useHttps = true)
 	{
 		MapImage? mapImage = null;
 		var protocol = "http";
@@ -192,7 +192,14 @@ public class WebRequestor
 	{
 		Image? image = null;
 
-		UseStream(stream => image = Image.FromStream(stream));
+		UseStream(stream =>
+		{
+			// The image reads from its stream for as long as it lives, so it gets a copy that
+			// UseStream does not dispose.
+			var memoryStream = new MemoryStream();
+			stream.CopyTo(memoryStream);
+			image = Image.FromStream(memoryStream);
+		});
 
 		return image;
 	}
