@@ -18,6 +18,14 @@ public class JobTests
         Assert.Equal("North", Assert.Single(app.Drawing.Objects.ToArray()).Name);
         Assert.Equal(Program.Configuration.CanvasImage.Size, app.Canvas.Size);
         Assert.Equal(AppInfo.Title, app.Main.Text);
+        app.Dispose();
+
+        // A canvas picture larger than the window starts where the panel's scrolling starts.
+        var huge = Path.Combine(App.NewFolder(), "huge.png");
+        using (var b = new Bitmap(2000, 1500)) b.Save(huge);
+        File.WriteAllText(Program.ConfigurationFileName, $"{{\"DrawingOrientation\":\"North\",\"CanvasFileName\":{System.Text.Json.JsonSerializer.Serialize(huge)}}}");
+        using var large = new App(keepSettings: true);
+        Assert.Equal((new Size(2000, 1500), Point.Empty), (large.Canvas.Size, large.Canvas.Location));
     }
 
     [Fact]
@@ -341,6 +349,15 @@ public class JobTests
         Assert.False(app.Drawing.Objects.Contains(car));
         var truck = app.Drawing.Objects.Find("Truck")!;
         Assert.Equal(car.Location.ToString(), truck.Location.ToString());
+
+        // A picture has no library folder, so the next Add New... opens on the one used before.
+        using var photo = new Bitmap(30, 20);
+        var picture = ImportedDrawingObject.Create(photo);
+        app.Drawing.Objects.Add(picture);
+        app.Drawing.Selected.RemoveOthers(picture);
+        app.Click("_menuEditObject", App.Ok);
+        app.Click("_menuAddObject", App.Ok);
+        Assert.Equal("Car", Last(app).Name);
     }
 
     [Fact]

@@ -368,9 +368,10 @@ public class DrawingObjectList : ChangedEventBase
 
 				if (result = Insert(newObject, (uint)index))
 				{
-					AddAtLocation = null;
 					Remove(existingObject);
 				}
+				// Cleared also when the insert failed, so no later object takes the location.
+				AddAtLocation = null;
 			});
 
 		return result;

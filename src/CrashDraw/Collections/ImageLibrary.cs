@@ -63,14 +63,15 @@ namespace CrashDraw.Collections
                 // null.
                 if(_basePath == null)
                 {
-                    _basePath = Path.Combine(Utility.GetApplicationPath(), "ImageLibrary");
-                    if (!Directory.Exists(_basePath))
+                    var basePath = Path.Combine(Utility.GetApplicationPath(), "ImageLibrary");
+                    if (!Directory.Exists(basePath))
                     {
                         throw new InvalidOperationException(
                             string.Format(
                                 Resources.ErrorImageLibraryPathFormat,
-                                _basePath));
+                                basePath));
                     }
+                    _basePath = basePath;
                 }
                 return _basePath;
             }

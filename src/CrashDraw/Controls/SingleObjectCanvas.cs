@@ -9,7 +9,7 @@ public class SingleObjectCanvas : CanvasBase
 {
     public void CopyToClipboard()
     {
-        Object.UseImage(image =>
+        Object?.UseImage(image =>
         {
             Core.ClipboardManager.Copy(image);
         }, false);

@@ -50,7 +50,11 @@ namespace CrashDraw.DrawingObjects
             if (image.Width > maxSize.Width || image.Height > maxSize.Height)
             {
                 var size = image.Size.Scale(maxSize);
-                image = image.Scale(size, InterpolationMode.HighQualityBicubic);
+                // The unscaled picture was handed over with the call, so it goes here.
+                using (var unscaled = image)
+                {
+                    image = unscaled.Scale(size, InterpolationMode.HighQualityBicubic);
+                }
             }
 
             base.SetImage(image);

@@ -205,6 +205,10 @@ public class ConfigurationForm : Core.Forms.ModalForm
         {
             components.Dispose();
         }
+        if (disposing)
+        {
+            GhostControlsForm?.Dispose();
+        }
         base.Dispose(disposing);
     }
 

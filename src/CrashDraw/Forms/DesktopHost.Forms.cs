@@ -483,9 +483,10 @@ public class MainForm : Core.Forms.MainForm
         var bounds = _canvasHostPanel.ClientRectangle;
 
         // Centres the canvas in the host panel. With half sizes of 400x300 for the panel and 75x75
-        // for the canvas, the canvas lands at (325, 225). A canvas larger than the panel gets a
-        // negative location.
-        _canvas.Location = new Point(bounds.HalfWidth() - _canvas.Size.HalfWidth(), bounds.HalfHeight() - _canvas.Size.HalfHeight());
+        // for the canvas, the canvas lands at (325, 225). A canvas larger than the panel starts at
+        // the panel's scrolled top left, so all of it can be scrolled into view.
+        var scrolled = _canvasHostPanel.AutoScrollPosition;
+        _canvas.Location = new Point(Math.Max(0, bounds.HalfWidth() - _canvas.Size.HalfWidth()) + scrolled.X, Math.Max(0, bounds.HalfHeight() - _canvas.Size.HalfHeight()) + scrolled.Y);
         }
 
     private void OpenFile(string fileName)

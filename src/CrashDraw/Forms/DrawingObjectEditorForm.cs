@@ -166,13 +166,13 @@ namespace CrashDraw.Forms
         private static string LastUsedFolder { get; set; } = ImageLibrarySpecialFolders.Vehicles.ToString();
 
         /// <summary>
-        /// Only an OK close changes the remembered folder.
+        /// Only an OK close with a folder chosen changes the remembered folder.
         /// </summary>
         protected override void OnClosing(CancelEventArgs e)
         {
-            // remember LastUsedFolder for next time
-            if (DialogResult == DialogResult.OK)
-                LastUsedFolder = (string)_folder.SelectedItem;
+            // remember LastUsedFolder for next time; an object outside the library has none
+            if (DialogResult == DialogResult.OK && _folder.SelectedItem is string folder)
+                LastUsedFolder = folder;
             base.OnClosing(e);
         }
 
