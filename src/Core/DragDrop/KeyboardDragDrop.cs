@@ -59,7 +59,7 @@ namespace Core.DragDrop
 		/// <param name="e">Event parameters.</param>
 		protected override void OnKeyDown(object sender, KeyEventArgs e)
 		{
-			int OffsetX = 0, OffsetY = 0;
+			int offsetX = 0, offsetY = 0;
 
 			// KeyData includes modifier keys, so Shift or Ctrl plus an arrow does not move the
 			// area.
@@ -69,29 +69,29 @@ namespace Core.DragDrop
 					// Movement stops at the container edges, so the area never leaves the client
 					// bounds by keyboard.
 					if (Area.Top > 0)
-					    OffsetY = -1;
+					    offsetY = -1;
 					break;
 
 				case Keys.Left:
 					if (Area.Left > 0)
-					    OffsetX = -1;
+					    offsetX = -1;
 					break;
 
 				case Keys.Down:
 					if (Area.Bottom < Container.Height)
-					    OffsetY = 1;
+					    offsetY = 1;
 					break;
 
 				case Keys.Right:
 					if (Area.Right < Container.Width)
-					    OffsetX = 1;
+					    offsetX = 1;
 					break;
 			}
 
-			if (OffsetX != 0 || OffsetY != 0)
+			if (offsetX != 0 || offsetY != 0)
 			{
 				var rArea = Area;
-				rArea.Offset(OffsetX, OffsetY);
+				rArea.Offset(offsetX, offsetY);
                 Area = rArea;
 				Container.Refresh();
 			}

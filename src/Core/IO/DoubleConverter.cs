@@ -4,7 +4,7 @@ namespace Core.IO
 	{
 		public override double Read(ref System.Text.Json.Utf8JsonReader reader, System.Type typeToConvert, System.Text.Json.JsonSerializerOptions options)
 		{
-            double num = 0;
+            double result = 0;
 
 			// Numbers sent as text are parsed, and text that does not give a valid number reads as
 			// 0. Any other token type also yields 0.
@@ -13,15 +13,15 @@ namespace Core.IO
                 var s = Extensions.StringExtension.ToNumber(reader.GetString(), 0.0);
                 if (Extensions.DoubleExtension.IsValid(s))
 				{
-					num = s;
+					result = s;
 				}
             }
 			else if (reader.TokenType == System.Text.Json.JsonTokenType.Number)
 			{
-				num = reader.GetDouble();
+				result = reader.GetDouble();
 			}
 
-			return num;
+			return result;
 		}
 		
 		public override void Write(System.Text.Json.Utf8JsonWriter writer, double value, System.Text.Json.JsonSerializerOptions options)

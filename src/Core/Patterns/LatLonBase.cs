@@ -18,12 +18,12 @@ namespace Core.Patterns
       public void ToDegreesMinutesSeconds(out ushort degrees, out ushort minutes, out double seconds, out char suffix)
       {
          suffix = IsLatitude ? (Value < 0.0 ? 'S' : 'N') : (Value < 0.0 ? 'W' : 'E');
-         double num = Math.Abs(Value);
-         degrees = (ushort)Math.Floor(num);
-         num -= degrees;
-         num *= Constants.MinutesPerDegree;
-         minutes = (ushort)Math.Floor(num);
-         seconds = Math.Round((num - minutes) * Constants.SecondsPerMinute);
+         double magnitude = Math.Abs(Value);
+         degrees = (ushort)Math.Floor(magnitude);
+         magnitude -= degrees;
+         magnitude *= Constants.MinutesPerDegree;
+         minutes = (ushort)Math.Floor(magnitude);
+         seconds = Math.Round((magnitude - minutes) * Constants.SecondsPerMinute);
       }
       public string ToDegreesMinutesSeconds()
       {

@@ -114,9 +114,9 @@ namespace Core.Text
          }
          StringBuilder result = new(bytesLength);
          char[] word = new char[cacheBufferLength];
-         int num = count + start;
+         int end = count + start;
          int charCount = 0;
-         for (int i = start; i < num; i++)
+         for (int i = start; i < end; i++)
          {
             if (charCount < cacheBufferLength)
             {

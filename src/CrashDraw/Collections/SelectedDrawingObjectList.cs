@@ -48,7 +48,7 @@ namespace CrashDraw.Collections
             // Changes are batched into one notification.
             Parent.Objects.SuspendChangeWhile(() =>
             {
-                var oldSortByLayerOrder = Parent.Objects.SortByRenderOrder;
+                var oldSortByRenderOrder = Parent.Objects.SortByRenderOrder;
                 var parentList = Parent.Objects;
                 parentList.SortByRenderOrder = false;
                 EnumAll(
@@ -65,7 +65,7 @@ namespace CrashDraw.Collections
                         }
                         return true;
                     });
-                parentList.SortByRenderOrder = oldSortByLayerOrder;
+                parentList.SortByRenderOrder = oldSortByRenderOrder;
             });
             return result;
         }
@@ -101,9 +101,9 @@ namespace CrashDraw.Collections
             bounds = selectedBounds;
             // The bitmap is the size of the selection's bounds, and each object is drawn relative
             // to that box's top-left corner. The caller owns the returned bitmap.
-            var bitMap = new Bitmap(bounds.Width, bounds.Height);
+            var bitmap = new Bitmap(bounds.Width, bounds.Height);
 
-            using (var g = Graphics.FromImage(bitMap))
+            using (var g = Graphics.FromImage(bitmap))
             {
                 EnumAll(o =>
                 {
@@ -113,7 +113,7 @@ namespace CrashDraw.Collections
                     });
                     return true;
                 });
-                return bitMap;
+                return bitmap;
             }
         }
 

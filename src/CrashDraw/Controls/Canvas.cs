@@ -32,11 +32,11 @@ namespace CrashDraw.Controls
           this.MouseReady = false;
           this.DragDropOp = null;
           if (previous != null) {
-            previous.Objects.Changed -= this.DODrawingObjectsChanged;
-            previous.Selected.Changed -= this.DODrawingObjectsChanged;
+            previous.Objects.Changed -= this.DrawingObjectsChanged;
+            previous.Selected.Changed -= this.DrawingObjectsChanged;
           }
-          Program.ActiveDrawing.Objects.Changed += this.DODrawingObjectsChanged;
-          Program.ActiveDrawing.Selected.Changed += this.DODrawingObjectsChanged;
+          Program.ActiveDrawing.Objects.Changed += this.DrawingObjectsChanged;
+          Program.ActiveDrawing.Selected.Changed += this.DrawingObjectsChanged;
           // don't generate mouse actions based on active drawing change
           // could include shortcut keys that would add additional drawing objects
           this.Refresh();
@@ -101,11 +101,11 @@ namespace CrashDraw.Controls
 
     public ContextMenuStrip EditContextMenu { get; set; }
 
-    private void DODrawingObjectsChanged(Core.Patterns.ChangedEventBase c) {
+    private void DrawingObjectsChanged(Core.Patterns.ChangedEventBase c) {
       this.Refresh();
     }
 
-    private static ToolStripItem GetContentMenuItem(ContextMenuStrip menu, string text) {
+    private static ToolStripItem GetContextMenuItem(ContextMenuStrip menu, string text) {
       ToolStripItem mi = null;
       foreach (ToolStripItem i in menu.Items) {
         if (i.Text == text) {
@@ -163,14 +163,13 @@ namespace CrashDraw.Controls
       DrawingObject o = Program.ActiveDrawing.Objects.Find(mouse);
       bool ctrlDown = Control.ModifierKeys.HasFlag(Keys.Control);
       if (e.Button == MouseButtons.Left) {
-        // Despite its name, altDown is true for Shift without Ctrl.
-        bool altDown = !ctrlDown && Control.ModifierKeys.HasFlag(Keys.Shift);
+        bool shiftDown = !ctrlDown && Control.ModifierKeys.HasFlag(Keys.Shift);
         if (o != null) {
           if (ctrlDown) {
             selected.Add(o);
             return;
           }
-          if (altDown) {
+          if (shiftDown) {
             selected.Remove(o);
             return;
           }
@@ -181,7 +180,7 @@ namespace CrashDraw.Controls
             return;
           }
         }
-        else if (!ctrlDown && !altDown) {
+        else if (!ctrlDown && !shiftDown) {
           selected.Clear();
           return;
         }
@@ -190,7 +189,7 @@ namespace CrashDraw.Controls
         if (this.AddContextMenu != null && o == null) {
           // The menus must contain items with the text "Paste" and "Edit", otherwise these lookups
           // return null and the assignment throws.
-          GetContentMenuItem(this.AddContextMenu, "Paste").Visible = ClipboardManager.HasData;
+          GetContextMenuItem(this.AddContextMenu, "Paste").Visible = ClipboardManager.HasData;
           // The click point is stored so a command from the add menu can place its object there.
           Program.ActiveDrawing.Objects.AddAtLocation = mouse;
           this.AddContextMenu.Show(this, e.Location);
@@ -204,7 +203,7 @@ namespace CrashDraw.Controls
           }
           // skip if multiple selection
           // OK to add menu items in condition
-          GetContentMenuItem(this.EditContextMenu, "Edit").Visible = selected.Count == 1;
+          GetContextMenuItem(this.EditContextMenu, "Edit").Visible = selected.Count == 1;
           this.EditContextMenu.Show(this, e.Location);
         }
       }

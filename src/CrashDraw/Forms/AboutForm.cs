@@ -35,9 +35,9 @@ public class AboutForm : Core.Forms.AboutFormBase
         this._includePreRelease = new System.Windows.Forms.CheckBox();
         this._saveFileDialog = new System.Windows.Forms.SaveFileDialog();
         var logoPanel = new System.Windows.Forms.Panel();
-        var _allRightsReserved = new System.Windows.Forms.Label();
+        var allRightsReserved = new System.Windows.Forms.Label();
         var webLinkLabel = new Core.Controls.WebLinkLabel();
-        var _updateButton = new System.Windows.Forms.Button();
+        var updateButton = new System.Windows.Forms.Button();
         logoPanel.SuspendLayout();
         ((System.ComponentModel.ISupportInitialize) (this._logo)).BeginInit();
         this.SuspendLayout();
@@ -48,7 +48,7 @@ public class AboutForm : Core.Forms.AboutFormBase
         logoPanel.BackColor = System.Drawing.Color.White;
         logoPanel.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
         logoPanel.CausesValidation = false;
-        logoPanel.Controls.Add(_allRightsReserved);
+        logoPanel.Controls.Add(allRightsReserved);
         logoPanel.Controls.Add(this._copyright);
         logoPanel.Controls.Add(this._appTitleAndVersion);
         logoPanel.Controls.Add(this._logo);
@@ -56,10 +56,10 @@ public class AboutForm : Core.Forms.AboutFormBase
         // 
         // _allRightsReserved
         // 
-        _allRightsReserved.BackColor = System.Drawing.Color.Transparent;
-        _allRightsReserved.CausesValidation = false;
-        resources.ApplyResources(_allRightsReserved, "_allRightsReserved");
-        _allRightsReserved.Name = "_allRightsReserved";
+        allRightsReserved.BackColor = System.Drawing.Color.Transparent;
+        allRightsReserved.CausesValidation = false;
+        resources.ApplyResources(allRightsReserved, "_allRightsReserved");
+        allRightsReserved.Name = "_allRightsReserved";
         // 
         // _copyright
         // 
@@ -89,8 +89,8 @@ public class AboutForm : Core.Forms.AboutFormBase
         // 
         // _updateButton
         // 
-        resources.ApplyResources(_updateButton, "_updateButton");
-        _updateButton.Name = "_updateButton";
+        resources.ApplyResources(updateButton, "_updateButton");
+        updateButton.Name = "_updateButton";
         // 
         // _preReleaseLabel
         // 
@@ -115,7 +115,7 @@ public class AboutForm : Core.Forms.AboutFormBase
         // 
         resources.ApplyResources(this, "$this");
         this.Controls.Add(this._includePreRelease);
-        this.Controls.Add(_updateButton);
+        this.Controls.Add(updateButton);
         this.Controls.Add(this._preReleaseLabel);
         this.Controls.Add(webLinkLabel);
         this.Controls.Add(logoPanel);

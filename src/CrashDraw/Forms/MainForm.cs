@@ -330,13 +330,13 @@ public class MainForm : Core.Forms.MainForm
         // folder. Only the add entry also appears in the add context menu.
         Program.ImageLibrary.EnumFolders((folderPath, images) =>
         {
-            void AddFolderItem(ToolStripDropDownItem parent, Bitmap bitmap, Action<string> callback, bool addContentMenu = false)
+            void AddFolderItem(ToolStripDropDownItem parent, Bitmap bitmap, Action<string> callback, bool addContextMenu = false)
             {
                 parent.Image = bitmap;
 
                 var menuItem = parent.DropDownItems.Add($"{folderPath}...");
 
-                AddMenuItem(menuItem, null, bitmap, tag => callback(folderPath), folderPath, addContentMenu);
+                AddMenuItem(menuItem, null, bitmap, tag => callback(folderPath), folderPath, addContextMenu);
             }
 
             AddFolderItem(_menuAddObjectType, Resources.Add32, folder => PromptAddObject(folder), true);
@@ -917,29 +917,29 @@ public class MainForm : Core.Forms.MainForm
         //
         // toolSeparator2
         // 
-        ToolStripSeparator toolSeparator_2 = new ToolStripSeparator();
-        toolSeparator_2.Name = "toolSeparator2";
-        toolSeparator_2.Size = new System.Drawing.Size(6, 39);
+        ToolStripSeparator toolSeparator2 = new ToolStripSeparator();
+        toolSeparator2.Name = "toolSeparator2";
+        toolSeparator2.Size = new System.Drawing.Size(6, 39);
         //
         // toolSpacer1
         // 
-        ToolStripLabel toolSpacer_1 = new ToolStripLabel();
-        toolSpacer_1.AutoSize = false;
-        toolSpacer_1.BackColor = System.Drawing.Color.Transparent;
-        toolSpacer_1.Name = "toolSpacer1";
-        toolSpacer_1.Size = new System.Drawing.Size(4, 36);
+        ToolStripLabel toolSpacer1 = new ToolStripLabel();
+        toolSpacer1.AutoSize = false;
+        toolSpacer1.BackColor = System.Drawing.Color.Transparent;
+        toolSpacer1.Name = "toolSpacer1";
+        toolSpacer1.Size = new System.Drawing.Size(4, 36);
         //
         // toolSeparator1
         // 
-        ToolStripSeparator toolSeparator_1 = new ToolStripSeparator();
-        toolSeparator_1.Name = "toolSeparator1";
-        toolSeparator_1.Size = new System.Drawing.Size(6, 39);
+        ToolStripSeparator toolSeparator1 = new ToolStripSeparator();
+        toolSeparator1.Name = "toolSeparator1";
+        toolSeparator1.Size = new System.Drawing.Size(6, 39);
         //
         // toolSeparator3
         // 
-        ToolStripSeparator toolSeparator_3 = new ToolStripSeparator();
-        toolSeparator_3.Name = "toolSeparator3";
-        toolSeparator_3.Size = new System.Drawing.Size(6, 39);
+        ToolStripSeparator toolSeparator3 = new ToolStripSeparator();
+        toolSeparator3.Name = "toolSeparator3";
+        toolSeparator3.Size = new System.Drawing.Size(6, 39);
         //
         // menuHelp
         // 
@@ -1000,21 +1000,21 @@ public class MainForm : Core.Forms.MainForm
         //
         // menuFileSeparator1
         // 
-        ToolStripSeparator menuFileSeparator_1 = new ToolStripSeparator();
-        menuFileSeparator_1.Name = "menuFileSeparator1";
-        menuFileSeparator_1.Size = new System.Drawing.Size(372, 6);
+        ToolStripSeparator menuFileSeparator1 = new ToolStripSeparator();
+        menuFileSeparator1.Name = "menuFileSeparator1";
+        menuFileSeparator1.Size = new System.Drawing.Size(372, 6);
         //
         // menuFileSeparator2
         // 
-        ToolStripSeparator menuFileSeparator_2 = new ToolStripSeparator();
-        menuFileSeparator_2.Name = "menuFileSeparator2";
-        menuFileSeparator_2.Size = new System.Drawing.Size(274, 6);
+        ToolStripSeparator menuFileSeparator2 = new ToolStripSeparator();
+        menuFileSeparator2.Name = "menuFileSeparator2";
+        menuFileSeparator2.Size = new System.Drawing.Size(274, 6);
         //
         // menuFileSeparator4
         // 
-        ToolStripSeparator menuFileSeparator_4 = new ToolStripSeparator();
-        menuFileSeparator_4.Name = "menuFileSeparator4";
-        menuFileSeparator_4.Size = new System.Drawing.Size(274, 6);
+        ToolStripSeparator menuFileSeparator4 = new ToolStripSeparator();
+        menuFileSeparator4.Name = "menuFileSeparator4";
+        menuFileSeparator4.Size = new System.Drawing.Size(274, 6);
         //
         // menuFile
         // 
@@ -1025,7 +1025,7 @@ public class MainForm : Core.Forms.MainForm
             _menuSave,
             _menuSaveAs,
             _menuExport,
-            menuFileSeparator_1,
+            menuFileSeparator1,
             _menuExit});
         menuFile.Name = "menuFile";
         menuFile.Size = new System.Drawing.Size(37, 20);
@@ -1082,9 +1082,9 @@ public class MainForm : Core.Forms.MainForm
         //
         // menuFileSeparator3
         // 
-        ToolStripSeparator menuFileSeparator_3 = new ToolStripSeparator();
-        menuFileSeparator_3.Name = "menuFileSeparator3";
-        menuFileSeparator_3.Size = new System.Drawing.Size(274, 6);
+        ToolStripSeparator menuFileSeparator3 = new ToolStripSeparator();
+        menuFileSeparator3.Name = "menuFileSeparator3";
+        menuFileSeparator3.Size = new System.Drawing.Size(274, 6);
         //
         // _menuSelectAll
         // 
@@ -1151,9 +1151,9 @@ public class MainForm : Core.Forms.MainForm
         //
         // toolSeparator4
         // 
-        ToolStripSeparator toolSeparator_4 = new ToolStripSeparator();
-        toolSeparator_4.Name = "toolSeparator4";
-        toolSeparator_4.Size = new System.Drawing.Size(6, 39);
+        ToolStripSeparator toolSeparator4 = new ToolStripSeparator();
+        toolSeparator4.Name = "toolSeparator4";
+        toolSeparator4.Size = new System.Drawing.Size(6, 39);
         //
         // menuEdit
         // 
@@ -1165,16 +1165,16 @@ public class MainForm : Core.Forms.MainForm
             _menuPaste,
             _menuDuplicateObjectDown,
             _menuDuplicateObjectRight,
-            menuFileSeparator_2,
+            menuFileSeparator2,
             _menuSelectAll,
             _menuSelectAllNonRoads,
             _menuSelectAllType,
-            menuFileSeparator_3,
+            menuFileSeparator3,
             _menuEditObject,
             _menuRemoveObject,
             _menuSendToBack,
             _menuBringToFront,
-            menuFileSeparator_4,
+            menuFileSeparator4,
             _menuConfiguration});
         menuEdit.Name = "menuEdit";
         menuEdit.Size = new System.Drawing.Size(39, 20);
@@ -1212,29 +1212,29 @@ public class MainForm : Core.Forms.MainForm
         _toolStrip.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
         _toolStrip.ImageScalingSize = new System.Drawing.Size(32, 32);
         _toolStrip.Items.AddRange(new ToolStripItem[] {
-            toolSpacer_1,
+            toolSpacer1,
             _toolNew,
             _toolOpen,
             _toolSave,
             _toolSaveAs,
             _toolExport,
-            toolSeparator_1,
+            toolSeparator1,
             _toolAddObject,
             _toolAddText,
             _toolImportImage,
-            toolSeparator_2,
+            toolSeparator2,
             _toolCut,
             _toolCopy,
             _toolCopyAll,
             _toolPaste,
             _toolDuplicateObjectRight,
             _toolDuplicateObjectDown,
-            toolSeparator_3,
+            toolSeparator3,
             _toolEditObject,
             _toolRemoveObject,
             _toolSendToBack,
             _toolBringToFront,
-            toolSeparator_4,
+            toolSeparator4,
             _toolAbout});
         _toolStrip.Location = new System.Drawing.Point(0, 24);
         _toolStrip.Name = "_toolStrip";
