@@ -25,8 +25,8 @@ namespace Core.Drawing
 			Image = image;
 			// Zero-width or zero-height areas make these ratios infinite, and the pixel locations
 			// derived from them become meaningless.
-			PixelsPerDegreeX = ((double)image.Width) / area.LongitudeDegrees;
-			PixelsPerDegreeY = ((double)image.Height) / area.LatitudeDegrees;
+			PixelsPerDegreeX = image.Width / area.LongitudeDegrees;
+			PixelsPerDegreeY = image.Height / area.LatitudeDegrees;
 			Type = type;
 		}
 

@@ -37,8 +37,7 @@ namespace Core.Extensions
           ConstructorInfo ctor = type.GetConstructor(BindingFlags.NonPublic | BindingFlags.Instance, null, paramList, null);
           if (ctor != null && ctor.IsPrivate)
           {
-            Type[] typeParams = { type };
-            _ = Activator.CreateInstance(typeof(Singleton<>).MakeGenericType(typeParams));
+            _ = Activator.CreateInstance(typeof(Singleton<>).MakeGenericType(type));
             result++;
             return;
           }

@@ -3,7 +3,7 @@ using System.Drawing;
 namespace Core.Extensions;
 public static class PointExtension
 {
-    public static PointF Convert(this Point p) => new((float)p.X, (float)p.Y);
+    public static PointF Convert(this Point p) => new(p.X, p.Y);
     /// <summary>
     /// Rounds each coordinate to the nearest whole value rather than truncating.
     /// </summary>

@@ -36,17 +36,15 @@ namespace Core.IO
 
 					for (var index = 0; index < values.Length; index++)
 					{
-                        const char ch = '\"';
-
 						string s = values[index];
                         // Only fields both starting and ending with a quote are unwrapped; a
                         // quoted empty field "" becomes null.
-                        if (s.Length < 2 || s[0] != ch || s[s.Length - 1] != '\"')
+                        if (s.Length < 2 || s[0] != '"' || s[s.Length - 1] != '"')
                         {
                             continue;
                         }
 
-                        values[index] = s.Substring(1, s.Length - 1 - 1);
+                        values[index] = s.Substring(1, s.Length - 2);
                         if (string.IsNullOrEmpty(values[index]))
                         {
                             values[index] = null;

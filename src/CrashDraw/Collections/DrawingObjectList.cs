@@ -2,7 +2,7 @@ namespace CrashDraw.Collections;
 
 using Core.Drawing;
 using CrashDraw.DrawingObjects;
-using global::Core.Patterns;
+using Core.Patterns;
 
 /// <summary>
 /// Encapsulates a collection of IDrawingObject objects
@@ -33,7 +33,7 @@ public class DrawingObjectList : ChangedEventBase
 	/// </summary>
 	/// <param name="o">The object to add.</param>
 	/// <returns>Returns true if object was added; otherwise returns false (if it already existed).</returns>
-	public bool Add(DrawingObject o) => Insert(o, (uint)Objects.Count);
+	public bool Add(DrawingObject o) => Insert(o, Count);
 
 	/// <summary>
 	/// Add a list of objects.
@@ -68,7 +68,7 @@ public class DrawingObjectList : ChangedEventBase
 			list.EnumAll(o =>
 			{
 				// Sorting is skipped for each insert and done once after the whole group is in.
-				if (Insert(o, (uint)Objects.Count, updateRenderOrder: false))
+				if (Insert(o, Count, updateRenderOrder: false))
 					result = true;
 
 				return true;
@@ -280,7 +280,7 @@ public class DrawingObjectList : ChangedEventBase
 			}
 
 			// The index is clamped to the end. For example, with Count 3, index 10 inserts at 3.
-			Objects.Insert((int)Math.Min(index, (uint)Objects.Count), o);
+			Objects.Insert((int)Math.Min(index, Count), o);
 
 			if (updateRenderOrder && SortByRenderOrder)
 				SortByRenderOrder = true; // Force re-ordering.

@@ -45,7 +45,7 @@ namespace CrashDraw.Controls
             {
                value = DrawingObjects.Vehicle.Create(Program.ImageLibrary.GetDefault(ImageLibrarySpecialFolders.Vehicles.ToString()));
             }
-            if ((object)value != (object)_canvas.Object)
+            if (value != _canvas.Object)
             {
                OriginalCorrections = value.GhostColorCorrections;
                value = (DrawingObjects.Vehicle)value.Duplicate();
@@ -67,15 +67,15 @@ namespace CrashDraw.Controls
 
          _brightness.Maximum = 100;
          _brightness.Minimum = 0;
-         _brightness.Value = (int) corrections.Brightness.Value;
+         _brightness.Value = corrections.Brightness.Value;
 
          _contrast.Maximum = 100;
          _contrast.Minimum = 0;
-         _contrast.Value = (int)corrections.Contrast.Value;
+         _contrast.Value = corrections.Contrast.Value;
 
          _gamma.Maximum = 100;
          _gamma.Minimum = 0;
-         _gamma.Value = (int)corrections.Gamma.Value;
+         _gamma.Value = corrections.Gamma.Value;
 
          _brightness.ValueChanged += AdjustColors;
          _contrast.ValueChanged += AdjustColors;

@@ -246,7 +246,7 @@ namespace CrashDraw.Controls
         // The object's rotation must lie in 0..359 and its scale in 25..200, or the TrackBar
         // rejects the value.
         _rotation.Value = _object?.Rotation.Value ?? 0;
-        _scale.Value = (int)(_object?.Scale.Value ?? Program.Configuration.DrawingScale.Value);
+        _scale.Value = _object?.Scale.Value ?? Program.Configuration.DrawingScale.Value;
         UpdateFormattedButton(_rotation);
         UpdateFormattedButton(_scale);
         HookEvents();
@@ -279,7 +279,7 @@ namespace CrashDraw.Controls
           _rotation.Value = 0;
         };
         _scaleButton.Click += (object sender, EventArgs args) => {
-          _scale.Value = (int)Program.Configuration.DrawingScale.Value;
+          _scale.Value = Program.Configuration.DrawingScale.Value;
         };
       }
     }

@@ -245,7 +245,7 @@ namespace CrashDraw.DrawingObjects
 
             if (this.Scale.Value != 100)
             {
-                replaceImage(image.Scale(image.Size.ScalePercentage((uint)this.Scale.Value), InterpolationMode.HighQualityBicubic));
+                replaceImage(image.Scale(image.Size.ScalePercentage(this.Scale.Value), InterpolationMode.HighQualityBicubic));
             }
 
             if (this.Rotation.Value != 0)

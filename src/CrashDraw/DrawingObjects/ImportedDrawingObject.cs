@@ -45,7 +45,7 @@ namespace CrashDraw.DrawingObjects
         /// </summary>
         protected override void SetImage(Image image)
         {
-            var maxSize = new Size(((ushort)400).Half(), ((ushort)300).Half());
+            var maxSize = new Size(400.Half(), 300.Half());
 
             if (image.Width > maxSize.Width || image.Height > maxSize.Height)
             {

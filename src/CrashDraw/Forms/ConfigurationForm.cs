@@ -41,7 +41,7 @@ public class ConfigurationForm : Core.Forms.ModalForm
             _scale.Maximum = 200;
 
             _canvas.Text = c.CanvasFileName;
-            _scale.Value = (int) c.DrawingScale.Value;
+            _scale.Value = c.DrawingScale.Value;
             // The handler is attached after Value is set, so the label is filled once by the
             // explicit call below.
             _scale.ValueChanged += (sender, e) => SetScaleLabel();
