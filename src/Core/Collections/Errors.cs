@@ -60,8 +60,8 @@ public class Errors
     var builder = new StringBuilder();
     Enum((message, ex) => 
     {
-      // Places a blank line between messages; with strict it presumably adds no separator before
-      // the first message.
+      // Places a blank line between messages; with strict no separator goes before the first
+      // message.
       builder.EndWithDoubleCrLf(strict: true);
       builder.Append(message);
     });

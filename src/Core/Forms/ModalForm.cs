@@ -62,7 +62,6 @@ namespace Core.Forms
 
     protected Button OkButton { get; }
 
-    [DefaultValue(true)]
     protected override void OnKeyDown(KeyEventArgs e)
     {
       switch (e.KeyCode)

@@ -1,4 +1,6 @@
-namespace CrashDraw.Controls;using Forms;
+namespace CrashDraw.Controls;
+
+using Forms;
 
 using System.ComponentModel;
 using Core;
