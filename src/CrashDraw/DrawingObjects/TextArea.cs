@@ -77,7 +77,7 @@ namespace CrashDraw.DrawingObjects
         /// measuring. Padding example: text measuring 70x29 gives a 76x33 bitmap. The image is
         /// rebuilt only when the value changes.
         /// </summary>
-        public string Text { get { return _text; } set { if (Utility.SetValue(ref _text, value ?? "Text")) { if (_text == null) { _text = "Text"; } if (_text.Length > 40) { _text = _text.Substring(0, 40); } Size size; using (var g = Program.MainForm.CreateGraphics()) { size = g.MeasureString(_text, Font, Point.Empty, Format).Convert(); } var image = new Bitmap(size.Width + 6, size.Height + 4); using (var g = Graphics.FromImage(image)) { DrawText(g, new Rectangle(0, 0, image.Width, image.Height), _text); } this.SetImage(image); } } }
+        public string Text { get { return _text; } set { if (Utility.SetValue(ref _text, value ?? "Text")) { if (_text.Length > 40) { _text = _text.Substring(0, 40); } Size size; using (var g = Program.MainForm.CreateGraphics()) { size = g.MeasureString(_text, Font, Point.Empty, Format).Convert(); } var image = new Bitmap(size.Width + 6, size.Height + 4); using (var g = Graphics.FromImage(image)) { DrawText(g, new Rectangle(0, 0, image.Width, image.Height), _text); } this.SetImage(image); } } }
 
         public override DrawingObjectModel ToModel()
         {
